@@ -453,7 +453,7 @@ public class InGameUI : MonoBehaviour
 		}
 		else
 		{
-			PlayGameServices.submitScore("LEADERBOARD_ID_PLACEHOLDER" , MainClass.GameScore);
+			PlayGameServices.submitScore("YOUR_LEADERBOARD_ID" , MainClass.GameScore);
 		}
 		Chartboost.showInterstitial(CBLocation.Default);
 		

@@ -232,7 +232,7 @@ public class SwipeController : MonoBehaviour {
             {
                 if (hitObjList[i].activeSelf)
                 {
-                    TotalPots += hitObjList.Count;
+                    TotalPots++;
                     hitObjList[i].GetComponent<DestroyFood>().isSliced = true;
                     GetComponent<MainClass>().setGameScore(hitObjList[i].GetComponent<DestroyFood>().SlicePoints);
                     GameObject go = Instantiate(CutMarkPrefab) as GameObject;

@@ -1,0 +1,109 @@
+// Builds the game as the start program does, with its own PlayerPrefs file, a fixed random seed
+// and the service stand-ins' network, and reads what it printed.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected Game()
+    {
+        Engine.Reset();
+        UnityEngine.Random.rng = new System.Random(7);
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        Online = true;
+        PlayerPrefs.path = Path.GetTempFileName();
+        File.Delete(PlayerPrefs.path);
+        Scenes.Register();
+        Console.SetOut(output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        File.Delete(PlayerPrefs.path);
+    }
+
+    protected static bool Online
+    {
+        set { Application.internetReachability = value ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+    }
+
+    /// <summary>What the game printed since the last call.</summary>
+    protected string Printed()
+    {
+        string s = output.ToString();
+        output.GetStringBuilder().Clear();
+        return s;
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string c in commands) Program.Command(c);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        return Engine.Objects().FirstOrDefault(g => g.name == name);
+    }
+
+    protected static string TextOf(string parent, string name)
+    {
+        return Find(parent).transform.FindChild(name).GetComponent<Text>().text;
+    }
+
+    protected static Camera GameCamera { get { return Find("Main Camera").GetComponent<Camera>(); } }
+
+    /// <summary>From the first run's splash, through the policy, to the menu.</summary>
+    protected void ToMenu()
+    {
+        Engine.Load("Splash");
+        Do("wait 2.1", "click Accept", "wait 0.1");
+        Assert.Equal("MainMenu", Engine.loadedLevel);
+    }
+
+    protected void ToGame()
+    {
+        ToMenu();
+        Do("click Play", "wait 0.3");
+        Assert.Equal("GamePlay", Engine.loadedLevel);
+    }
+
+    /// <summary>Runs frames until an item of that name is well inside the view.</summary>
+    protected static GameObject WaitForItem(string name, float seconds = 30)
+    {
+        for (int i = 0; i < seconds * 30; i++)
+        {
+            GameObject item = Engine.Objects().FirstOrDefault(g => g.name == name && g.rigidbody != null
+                && GameCamera.WorldToScreenPoint(g.transform.position).y > 120);
+            if (item != null) return item;
+            Engine.Frame();
+        }
+        throw new Exception("no " + name + " came");
+    }
+
+    /// <summary>Where the item will be on screen after the next frame.</summary>
+    protected static Vector3 Aim(GameObject item)
+    {
+        Rigidbody body = item.rigidbody;
+        Vector3 next = body.isKinematic ? item.transform.position : item.transform.position + (body.velocity + Rigidbody.gravity * Engine.Step) * (Engine.Step * Time.timeScale);
+        return GameCamera.WorldToScreenPoint(next);
+    }
+
+    /// <summary>A swipe that ends across the item: pressed 60 px to its left, moved onto it, let go.</summary>
+    protected static void Swipe(GameObject item)
+    {
+        Vector3 at = GameCamera.WorldToScreenPoint(item.transform.position);
+        Do(string.Format("down {0} {1}", (int)at.x - 60, (int)at.y));
+        at = Aim(item);
+        Do(string.Format("move {0} {1}", (int)at.x, (int)at.y), "up");
+    }
+}
