@@ -60,6 +60,8 @@ public abstract class Game : IDisposable
         return Find(parent).transform.FindChild(name).GetComponent<Text>().text;
     }
 
+    protected static bool Shown(string name) { return Find(name) != null; }
+
     protected static Camera GameCamera { get { return Find("Main Camera").GetComponent<Camera>(); } }
 
     /// <summary>From the first run's splash, through the policy, to the menu.</summary>
@@ -77,17 +79,25 @@ public abstract class Game : IDisposable
         Assert.Equal("GamePlay", Engine.loadedLevel);
     }
 
-    /// <summary>Runs frames until an item of that name is well inside the view.</summary>
-    protected static GameObject WaitForItem(string name, float seconds = 30)
+    static GameObject InView(string name)
     {
-        for (int i = 0; i < seconds * 30; i++)
+        return Engine.Objects().FirstOrDefault(g => g.name == name && g.rigidbody != null
+            && GameCamera.Sees(g.transform.position) && GameCamera.WorldToScreenPoint(g.transform.position).y > 120);
+    }
+
+    /// <summary>Plays on for the seconds given, swiping the pots that come; with a name, until an
+    /// item of that name is well inside the view.</summary>
+    protected static GameObject Play(float seconds, string until = null)
+    {
+        for (int frames = (int)(seconds * 30); frames > 0; frames--)
         {
-            GameObject item = Engine.Objects().FirstOrDefault(g => g.name == name && g.rigidbody != null
-                && GameCamera.WorldToScreenPoint(g.transform.position).y > 120);
+            GameObject item = until == null ? null : InView(until), pot = InView("pot");
             if (item != null) return item;
-            Engine.Frame();
+            if (pot != null && MainClass.gPlayState == MainClass.GamePlayState.GamePlay) { Swipe(pot); frames -= 2; }
+            else Engine.Frame();
         }
-        throw new Exception("no " + name + " came");
+        if (until != null) throw new Exception("no " + until + " came");
+        return null;
     }
 
     /// <summary>Where the item will be on screen after the next frame.</summary>

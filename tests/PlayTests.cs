@@ -7,7 +7,7 @@ public class PlayTests : Game
     public void SwipingAPotScoresItsPointsAndCountsIt()
     {
         ToGame();
-        GameObject pot = WaitForItem("pot");
+        GameObject pot = Play(10, "pot");
         Swipe(pot);
         Assert.False(pot.activeSelf);
         Assert.Equal("25", TextOf("HUD", "Score"));
