@@ -287,11 +287,10 @@ namespace UnityEngine
                 if (c.Key == null || (wait == null || wait.isDone) && !c.Value.MoveNext()) coroutines.Remove(c);
             }
 
-            foreach (Timer t in timers.Where(t => t.due <= Time.time).ToList())
+            foreach (Timer t in timers.Where(t => t.dead == null && t.due <= Time.time).ToList())
             {
                 timers.Remove(t);
-                if (t.dead != null) DestroyNow(t.dead);
-                else if (t.target != null) t.target.Send(t.method);
+                if (t.target != null) t.target.Send(t.method);
             }
 
             Camera cam = Objects().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
@@ -301,6 +300,12 @@ namespace UnityEngine
                 if (g.wasVisible && !visible)
                     foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) mb.Send("OnBecameInvisible");
                 g.wasVisible = visible && g.active;
+            }
+
+            foreach (Timer t in timers.Where(t => t.dead != null && t.due <= Time.time).ToList())
+            {
+                timers.Remove(t);
+                DestroyNow(t.dead);
             }
 
             if (pendingAsync != null && !pendingAsync.isDone)

@@ -79,7 +79,7 @@ public abstract class Game : IDisposable
         Assert.Equal("GamePlay", Engine.loadedLevel);
     }
 
-    static GameObject InView(string name)
+    protected static GameObject InView(string name)
     {
         return Engine.Objects().FirstOrDefault(g => g.name == name && g.rigidbody != null
             && GameCamera.Sees(g.transform.position) && GameCamera.WorldToScreenPoint(g.transform.position).y > 120);
