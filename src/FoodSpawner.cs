@@ -441,8 +441,9 @@ public class FoodSpawner : MonoBehaviour {
 				SpawnedObjects[i].rigidbody.useGravity = false;
 				SpawnedObjects[i].rigidbody.isKinematic = true;
 
-				// The instantiated bonus object is named "Magic Pot" in createPizza.
-				if(SpawnedObjects[i].name == "Magic Pot")
+				// The instantiated bonus object is named "Magic Pot", so this name check does not
+				// match it.
+				if(SpawnedObjects[i].name == "pizza")
 				{
 					SpawnedObjects[i].GetComponent<PizzaController>().stopMotion();
 				}
