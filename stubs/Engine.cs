@@ -174,7 +174,6 @@ namespace UnityEngine
                 Engine.Refresh(gameObject);
             }
         }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
 
