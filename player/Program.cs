@@ -82,7 +82,7 @@ public static class Program
     static void Look()
     {
         Console.WriteLine("scene " + Engine.loadedLevel);
-        Camera camera = Engine.Objects().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        Camera camera = Camera.main;
         foreach (GameObject g in Engine.Objects())
         {
             string path = PathOf(g);

@@ -292,7 +292,7 @@ namespace UnityEngine
                 if (t.target != null) t.target.Send(t.method);
             }
 
-            Camera cam = Objects().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+            Camera cam = Camera.main;
             foreach (GameObject g in Objects().Where(g => g.rigidbody != null).ToList())
             {
                 bool visible = cam != null && cam.Sees(g.transform.position);

@@ -129,6 +129,9 @@ namespace UnityEngine
     {
         public float fieldOfView = 60, pixelWidth = 800, pixelHeight = 480;
 
+        /// <summary>The first active camera of the scene.</summary>
+        public static Camera main { get { return Engine.Objects().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
+
         float TanHalf { get { return (float)Math.Tan(fieldOfView * Math.PI / 360); } }
         float Aspect { get { return pixelWidth / pixelHeight; } }
         Vector3 Direction(Vector3 p)
