@@ -377,9 +377,8 @@ public class FoodSpawner : MonoBehaviour {
 			if(LevelManager.IsStopPowerActive)
 			{
 				max= -2.5f;
-				// On the right side the freeze range becomes -2.5 to 0.4, so it crosses zero and
-				// an item may be pushed in either direction.
-				min = 0.4f;
+				// On the right side the freeze range mirrors the left one, -2.5 to -0.4.
+				min = -0.4f;
 				yVel = 11.5f;
 			}
 			
