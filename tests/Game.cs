@@ -52,7 +52,7 @@ public abstract class Game : IDisposable
 
     protected static GameObject Find(string name)
     {
-        return Engine.Objects().FirstOrDefault(g => g.name == name);
+        return GameObject.Find(name);
     }
 
     protected static string TextOf(string parent, string name)
@@ -62,7 +62,7 @@ public abstract class Game : IDisposable
 
     protected static bool Shown(string name) { return Find(name) != null; }
 
-    protected static Camera GameCamera { get { return Find("Main Camera").GetComponent<Camera>(); } }
+    protected static Camera GameCamera { get { return Camera.main; } }
 
     /// <summary>From the first run's splash, through the policy, to the menu.</summary>
     protected void ToMenu()
