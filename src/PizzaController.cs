@@ -18,7 +18,7 @@ public class PizzaController : MonoBehaviour {
 		from = new Vector3(-90,0,0);
 		to = new Vector3(-135,-45,0);
 	}
-	public void spiwePizza()
+	public void swipePizza()
 	{
 		startTime = Time.time;
 		rigidbody.useGravity = false;
@@ -28,13 +28,13 @@ public class PizzaController : MonoBehaviour {
 		tapcount ++;
 		tag = "disable";
 		textObj = Instantiate(TextPrefab) as GameObject;
-		float randomZ = 2;
+		float offsetY = 2;
 		Vector3 pos = transform.position;
 		if(pos.y >= 1)
 		{
-			randomZ = -1;
+			offsetY = -1;
 		}
-		textObj.transform.position = new Vector3(pos.x,pos.y + randomZ,pos.z);
+		textObj.transform.position = new Vector3(pos.x,pos.y + offsetY,pos.z);
 		SoundManager.PlaySound(2 , 1.0f);
 	}
 	public void stopMotion()

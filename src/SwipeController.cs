@@ -56,10 +56,10 @@ public class SwipeController : MonoBehaviour {
                     case TouchPhase.Moved:
                         TrailObj.transform.position = gameCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, -gameCamera.transform.position.z - 23.0f));
 
-                        Ray ray1_1 = gameCamera.ScreenPointToRay(Input.mousePosition);
+                        Ray ray = gameCamera.ScreenPointToRay(Input.mousePosition);
                         // RaycastAll within 50 units catches every object under the finger in one
                         // move, while the mouse path takes only the nearest hit.
-                        RaycastHit[] hits =Physics.RaycastAll(ray1_1, 50.0f);
+                        RaycastHit[] hits =Physics.RaycastAll(ray, 50.0f);
                         for (int i = 0; i < hits.Length; i++)
                         {
                             GameObject hitObj = hits[i].collider.gameObject;
@@ -70,7 +70,7 @@ public class SwipeController : MonoBehaviour {
                                 // is queued as ordinary food.
                                 if (hitObj.name == "Magic Pot")
                                 {
-                                    hitObj.GetComponent<PizzaController>().spiwePizza();
+                                    hitObj.GetComponent<PizzaController>().swipePizza();
                                 }
                                 else if (hitObj.name == "turtle")
                                 {
@@ -147,17 +147,17 @@ public class SwipeController : MonoBehaviour {
                 // held pointer never slices.
                 if (movedDistance >= 5.0f)
                 {
-                    Ray ray1_1 = gameCamera.ScreenPointToRay(Input.mousePosition);
+                    Ray ray = gameCamera.ScreenPointToRay(Input.mousePosition);
                    
                     RaycastHit hit;
-                    if (Physics.Raycast(ray1_1, out hit))
+                    if (Physics.Raycast(ray, out hit))
                     {
                         GameObject hitObj = hit.collider.gameObject;
                         if (hitObj.tag == "food")
                         {
                             if (hitObj.name == "Magic Pot")
                             {
-                                hitObj.GetComponent<PizzaController>().spiwePizza();
+                                hitObj.GetComponent<PizzaController>().swipePizza();
                             }
                             else if (hitObj.name == "turtle")
                             {
