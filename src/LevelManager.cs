@@ -67,8 +67,8 @@ public class LevelManager : MonoBehaviour {
 	}
 	void setPowerSpawnTime()
 	{
-		bool powerActive1 = false;
-		bool powerActive2 = false;
+		bool hasStopPower = false;
+		bool hasSlowMoPower = false;
 		BombIntervals = 6 - LevelNo;
 		if(BombIntervals < 3)
 		{
@@ -78,17 +78,17 @@ public class LevelManager : MonoBehaviour {
 		BombSpawnTime = Time.time + Random.Range(BombIntervals , rand1);
 		if(SlowMoPower > 0)
 		{
-			powerActive2 = true;
+			hasSlowMoPower = true;
 		}
 		if(StopPower > 0)
 		{
-			powerActive1 = true;
+			hasStopPower = true;
 		}
-		if(powerActive2 || powerActive1)
+		if(hasSlowMoPower || hasStopPower)
 		{
 			PowerSpawnTime = Time.time + ((40 * LevelTime) / 100);
 		}
-		if(powerActive2 && !powerActive1)
+		if(hasSlowMoPower && !hasStopPower)
 		{
 			
 			for(int i = 0; i < SlowMoPower; i++)
@@ -96,14 +96,14 @@ public class LevelManager : MonoBehaviour {
 				randPowerList.Add(1);
 			}
 		}
-		else if(!powerActive2 && powerActive1)
+		else if(!hasSlowMoPower && hasStopPower)
 		{
 			for(int i = 0; i < StopPower; i++)	
 			{
 				randPowerList.Add(2);
 			}
 		}
-		else if(powerActive2 && powerActive1)
+		else if(hasSlowMoPower && hasStopPower)
 		{
 			if(SlowMoPower > 1)
 			{
