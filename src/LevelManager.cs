@@ -74,8 +74,7 @@ public class LevelManager : MonoBehaviour {
 		{
 			BombIntervals = 3;
 		}
-		float rand1 = BombIntervals + (BombIntervals/ 2);
-		BombSpawnTime = Time.time + Random.Range(BombIntervals , rand1);
+		BombSpawnTime = Time.time + Random.Range(BombIntervals , BombIntervals + (BombIntervals/ 2));
 		if(SlowMoPower > 0)
 		{
 			hasSlowMoPower = true;

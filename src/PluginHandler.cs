@@ -99,7 +99,7 @@ public class PluginHandler : MonoBehaviour {
         }
         else if( LeaderBoardAction == 2)
         {
-            PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",(long)MainClass.GameScore);
+            PlayGameServices.submitScore("YOUR_LEADERBOARD_ID",MainClass.GameScore);
         }
     }
 

@@ -18,7 +18,7 @@ public class SceneLoading : MonoBehaviour {
     void Update()
     {
         // Start assigns async before its first yield, so it is set before the first Update runs.
-        progressBar.value = (float)async.progress;
+        progressBar.value = async.progress;
         print("SceneLoading=======> " + async.progress);
     }
 }
