@@ -10,10 +10,6 @@ public class Splash : MonoBehaviour
 
 	public GameObject DialogBox;
 
-	public Splash()
-	{
-	}
-
 	private void Start()
 	{
 		// Both default to on; only a saved value of 0 turns one off.
